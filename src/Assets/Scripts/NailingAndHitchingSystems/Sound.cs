@@ -1,0 +1,23 @@
+using UnityEngine.Audio;
+using UnityEngine;
+
+[System.Serializable]
+public class Sound
+{
+
+	public string name;
+
+	public AudioClip clip;
+
+	[Range(0f, 1f)]
+	public float volume;
+	[Range(.1f, 3f)]
+	public float pitch;
+
+	public bool loop;
+    public bool playOnAwake;
+
+	[HideInInspector]
+	public AudioSource source;
+
+}
