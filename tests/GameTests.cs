@@ -140,4 +140,13 @@ public class GameTests
         Run("click Play", "wait 0.02");
         Assert.Contains("Collider Center : (0.00, -0.25, 0.00)\nCollider Size : (8.00, 0.50, 8.00)\nCollider bound Minimum : (-4.00, -0.50, -4.00)\nCollider bound Maximum : (4.00, 0.00, 4.00)", output.ToString());
     }
+
+    [Fact]
+    public void TheFailScreenShowsWhenTheWaterReachesItsLowestLevel()
+    {
+        Assert.Contains("fail UI hidden", Run("click Play", "wait 9"));
+        Assert.Equal("Restart is hidden and can't be clicked", Run("click Restart"));
+        Assert.Equal("Menu is hidden and can't be clicked", Run("click Menu"));
+        Assert.Contains("fail UI shown", Run("wait 4"));
+    }
 }

@@ -76,7 +76,7 @@ public class WaterLevel : MonoBehaviour
 
 
 
-
+        GameManager.instance.LoseState();
         waterRising = false;
         yield return null;
     }
