@@ -149,4 +149,22 @@ public class GameTests
         Assert.Equal("Menu is hidden and can't be clicked", Run("click Menu"));
         Assert.Contains("fail UI shown", Run("wait 4"));
     }
+
+    const string FreshLevel = "| water 0.000 | open holes 0 | held nothing | fail UI hidden";
+
+    [Fact]
+    public void RestartGivesAFreshLevelThatCanBeLostAgain()
+    {
+        Run("click Play", "wait 13");
+        Assert.EndsWith(FreshLevel, Run("click Restart"));
+        Assert.Contains("fail UI shown", Run("wait 13"));
+    }
+
+    [Fact]
+    public void MenuLeadsToTheMainMenuAndPlayToAFreshLevel()
+    {
+        Assert.StartsWith("scene 0 ", Run("click Play", "wait 13", "click Menu"));
+        Assert.EndsWith(FreshLevel, Run("click Play"));
+        Assert.Contains("fail UI shown", Run("wait 13"));
+    }
 }

@@ -25,7 +25,6 @@ public class GameManager : MonoBehaviour
             if (instance != this)
                 Destroy(gameObject);
         }
-        DontDestroyOnLoad(gameObject);
         //once Defined initisalise the Manager
         InitGame();
     }
