@@ -50,14 +50,12 @@ public static class Game
                 break;
             case "click" when words.Length == 2:
                 var button = UnityEngine.Object.FindObjectsOfType<Button>(true).FirstOrDefault(b => b.name == words[1]);
-                if (button == null)
-                    return "no button " + words[1];
-                if (!button.gameObject.activeInHierarchy)
-                    return words[1] + " is hidden and can't be clicked";
+                if (button == null || !button.gameObject.activeInHierarchy)
+                    return (button == null ? "no button " : "hidden, can't be clicked: ") + words[1] + "\n" + Status();
                 button.onClick();
                 break;
             default:
-                return "commands: aim X Y Z (in the level), left, right, wait SECONDS, click NAME";
+                return "commands: aim X Y Z (in the level), left, right, wait SECONDS, click NAME\n" + Status();
         }
         return Application.hasQuit ? "quit" : Status();
     }

@@ -145,8 +145,8 @@ public class GameTests
     public void TheFailScreenShowsWhenTheWaterReachesItsLowestLevel()
     {
         Assert.Contains("fail UI hidden", Run("click Play", "wait 9"));
-        Assert.Equal("Restart is hidden and can't be clicked", Run("click Restart"));
-        Assert.Equal("Menu is hidden and can't be clicked", Run("click Menu"));
+        Assert.StartsWith("hidden, can't be clicked: Restart\n", Run("click Restart"));
+        Assert.StartsWith("hidden, can't be clicked: Menu\n", Run("click Menu"));
         Assert.Contains("fail UI shown", Run("wait 4"));
     }
 

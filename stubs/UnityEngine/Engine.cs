@@ -180,6 +180,7 @@ namespace UnityEngine
 
     public static class Engine
     {
+        // An Invoke due at time, or a coroutine started in frame time.
         internal class Call
         {
             public MonoBehaviour owner;
