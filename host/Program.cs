@@ -117,11 +117,11 @@ public static class Game
         hand = player.AddComponent<PickupHand>();
         Set(gun, "shootPoint", Child("Shoot Point", player.transform, 0.2f));
         Set(gun, "nailPrefab", new GameObject("Nail"));
-        Set(gun, "mask", (LayerMask)DefaultLayers);
+        Set(gun, "mask", (LayerMask)Physics.DefaultRaycastLayers);
         gun.smokeA = Child("Smoke A", player.transform, 0.3f).gameObject.AddComponent<ParticleSystem>();
         gun.smokeB = Child("Smoke B", player.transform, 0.3f).gameObject.AddComponent<ParticleSystem>();
         Set(hand, "pickUpPoint", Child("Pick Up Point", player.transform, 3.85f));
-        Set(hand, "mask", (LayerMask)DefaultLayers);
+        Set(hand, "mask", (LayerMask)Physics.DefaultRaycastLayers);
         Set(hand, "line", player.AddComponent<LineRenderer>());
         Set(hand, "lineOffset", new Vector3(0.3f, -0.3f, 0));
 
@@ -132,9 +132,6 @@ public static class Game
         fail.SetActive(false);
         manager.failUI = fail;
     }
-
-    // Every layer but 2, where the holes are.
-    const int DefaultLayers = ~(1 << 2);
 
     static GameObject Box(string name, Vector3 position, Vector3 scale, string tag, Transform parent)
     {
@@ -149,7 +146,7 @@ public static class Game
     static Hole AddHole(string name, float x, Transform boat)
     {
         var hole = Box(name, new(x, 1, 4), new(1, 1, 0.8f), "Untagged", boat);
-        hole.layer = 2;
+        hole.layer = 2; // Ignore Raycast: outside the guns' masks
         hole.GetComponent<Collider>().isTrigger = true;
         hole.AddComponent<MeshRenderer>();
         Child("rushing water", hole.transform, 0);
