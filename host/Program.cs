@@ -33,9 +33,10 @@ public static class Game
     {
         var words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         float Number(int index) => float.Parse(words[index], CultureInfo.InvariantCulture);
+        bool Numbers() => words.Skip(1).All(word => float.TryParse(word, CultureInfo.InvariantCulture, out _));
         switch (words.FirstOrDefault())
         {
-            case "aim" when hand != null && words.Length == 4:
+            case "aim" when hand != null && words.Length == 4 && Numbers():
                 var look = (new Vector3(Number(1), Number(2), Number(3)) - hand.transform.position).normalized;
                 hand.transform.eulerAngles = new Vector3(-MathF.Asin(look.y), MathF.Atan2(look.x, look.z), 0) * (180 / MathF.PI);
                 break;
@@ -43,8 +44,9 @@ public static class Game
             case "right":
                 Input.pressedButton = words[0] == "left" ? 0 : 1;
                 Engine.Frame();
+                Engine.Frame(); // a press read in Update is acted on in the next frame's FixedUpdate
                 break;
-            case "wait" when words.Length == 2:
+            case "wait" when words.Length == 2 && Numbers():
                 for (int frames = (int)MathF.Round(Number(1) / Time.deltaTime); frames > 0; frames--)
                     Engine.Frame();
                 break;

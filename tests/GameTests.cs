@@ -23,7 +23,11 @@ public class GameTests
     const string PickUpWestPlank = "aim -2 0.6 -2";
 
     [Fact]
-    public void PlayLoadsTheLevel() => Assert.StartsWith("scene 1 ", Run("click Play"));
+    public void PlayLoadsTheLevel()
+    {
+        Assert.StartsWith("scene 1 ", Run("click Play"));
+        Assert.StartsWith("commands: ", Run("wait 2x"));
+    }
 
     [Fact]
     public void ExitQuits()
@@ -76,20 +80,26 @@ public class GameTests
         Assert.Equal("Nail(Clone)", plank.transform.GetChild(0).name);
         var attachment = Assert.Single(plank.attachments);
         Assert.Equal(0.05, attachment.nails[0].joint.anchor.z, 3);
-        Run("left");
+        Run("aim -1.2 1.2 4", "left");
         Assert.Equal(2, attachment.nails.Count);
         Assert.Equal(40, attachment.breakThreshold);
+        Assert.NotEqual(attachment.nails[0].joint.connectedAnchor, attachment.nails[1].joint.connectedAnchor);
+        Assert.Equal("North Wall", attachment.nails[1].nailPoint.parent.name);
         Run("right");
         Assert.Null(plank.gameObject.GetComponent<AttachableObject>());
         Assert.Null(plank.gameObject.GetComponent<FixedJoint>());
     }
 
     [Fact]
-    public void ANailInAFixedWallHangsOnItsRoot()
+    public void ANailHangsOnAFixedWallsRootOrOnAnyOtherObject()
     {
         Run("click Play", "aim 0 2 4", "left");
         Assert.Equal("Boat", Find<Transform>("Nail(Clone)").parent.name);
         Assert.Null(Find<Transform>("North Wall").GetComponent<AttachableObject>());
+        Find<Transform>("South Wall").gameObject.tag = "Untagged";
+        Run("aim 0 2 -4", "left");
+        Assert.Equal("Nail(Clone)", Find<Transform>("South Wall").GetChild(0).name);
+        Assert.DoesNotContain("Exception", output.ToString());
     }
 
     [Fact]
@@ -157,6 +167,7 @@ public class GameTests
     {
         Run("click Play", "wait 13");
         Assert.EndsWith(FreshLevel, Run("click Restart"));
+        Assert.Equal(3, Object.FindObjectsOfType<AudioSource>().Length);
         Assert.Contains("fail UI shown", Run("wait 13"));
     }
 

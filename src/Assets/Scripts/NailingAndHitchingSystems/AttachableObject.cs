@@ -74,7 +74,7 @@ public class AttachableObject : MonoBehaviour
             attachAnchor.position = attachPoint.point;
             attachAnchor.eulerAngles = attachPoint.normal;
 
-            attachAnchor.parent = transform;
+            attachAnchor.parent = attachPoint.transform;
 
             attachment.NewNail(pivotPoint, attachAnchor);
             attachment.breakThreshold += nailStrength;

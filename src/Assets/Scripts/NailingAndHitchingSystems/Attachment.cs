@@ -59,7 +59,7 @@ public class Attachment
 
     public void NewNail(RaycastHit _nailedPoint, Transform _wallTransform)
     {
-        Nail nail = new Nail(nailedTransform.gameObject.AddComponent<FixedJoint>(), anchorTransform);
+        Nail nail = new Nail(nailedTransform.gameObject.AddComponent<FixedJoint>(), _wallTransform);
         Physics.Linecast(_wallTransform.position, _nailedPoint.point, out RaycastHit nailedHit);
         nail.joint.autoConfigureConnectedAnchor = false;
         nail.joint.anchor = nailedTransform.InverseTransformPoint(nailedHit.point);

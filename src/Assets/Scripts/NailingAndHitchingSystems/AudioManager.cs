@@ -23,6 +23,7 @@ public class AudioManager : MonoBehaviour
         else
         {
             Destroy(this);
+            return;
         }
 
         foreach (Sound s in sounds)

@@ -52,7 +52,7 @@ public class NailGun : MonoBehaviour
             Instantiate(nailPrefab, hits[0].point, (shootPoint != null) ? shootPoint.rotation : transform.rotation, hits[0].transform.CompareTag("Fixed") ? hits[0].transform.root : hits[0].transform);
             if (hits[0].transform.CompareTag("Fixed") == false)
             {
-                if(hits[0].transform.GetComponent<Rigidbody>() == GetComponent<PickupHand>().pickUpItem){
+                if(GetComponent<PickupHand>().pickUpItem != null && hits[0].transform.GetComponent<Rigidbody>() == GetComponent<PickupHand>().pickUpItem){
                     GetComponent<PickupHand>().DropItem();
                 }
                 if(hits[0].rigidbody != null){

@@ -17,11 +17,19 @@ public class PickupHand : MonoBehaviour
     private LineRenderer line;
     [SerializeField]
     private Vector3 lineOffset;
+    private bool rightClicked;
+
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(1))
+            rightClicked = true;
+    }
 
     void FixedUpdate()
     {
-        if (Input.GetMouseButtonDown(1))
+        if (rightClicked)
         {
+            rightClicked = false;
             if (pickUpItem == null)
             {
                 PickUp();
