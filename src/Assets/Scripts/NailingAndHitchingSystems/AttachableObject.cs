@@ -62,7 +62,7 @@ public class AttachableObject : MonoBehaviour
         return attach;
     }
 
-    public void AddAttachStrength(Attachment attachment, RaycastHit attachPoint, RaycastHit pivotPoint, float nailStrength)
+    public void AddAttachStrength(Attachment attachment, RaycastHit attachPoint, RaycastHit nailHitPoint, float nailStrength)
     {
         if (attachments.Count < 2)
         {
@@ -76,7 +76,7 @@ public class AttachableObject : MonoBehaviour
 
             attachAnchor.parent = attachPoint.transform;
 
-            attachment.NewNail(pivotPoint, attachAnchor);
+            attachment.NewNail(nailHitPoint, attachAnchor);
             attachment.breakThreshold += nailStrength;
         }
         else

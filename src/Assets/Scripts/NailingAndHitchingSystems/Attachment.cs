@@ -57,14 +57,14 @@ public class Attachment
         }
     }
 
-    public void NewNail(RaycastHit _nailedPoint, Transform _wallTransform)
+    public void NewNail(RaycastHit _nailedPoint, Transform _wallAnchorTransform)
     {
-        Nail nail = new Nail(nailedTransform.gameObject.AddComponent<FixedJoint>(), _wallTransform);
-        Physics.Linecast(_wallTransform.position, _nailedPoint.point, out RaycastHit nailedHit);
+        Nail nail = new Nail(nailedTransform.gameObject.AddComponent<FixedJoint>(), _wallAnchorTransform);
+        Physics.Linecast(_wallAnchorTransform.position, _nailedPoint.point, out RaycastHit nailedHit);
         nail.joint.autoConfigureConnectedAnchor = false;
         nail.joint.anchor = nailedTransform.InverseTransformPoint(nailedHit.point);
-        nail.joint.connectedAnchor = _wallTransform.position;
-        nail.joint.axis = _wallTransform.eulerAngles.normalized;
+        nail.joint.connectedAnchor = _wallAnchorTransform.position;
+        nail.joint.axis = _wallAnchorTransform.eulerAngles.normalized;
         nails.Add(nail);
     }
 }
