@@ -11,10 +11,10 @@ public class KillZone : MonoBehaviour
         originalPos = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z);
     }
 
-    void OnCollisionEnter(Collision gameobject)
+    void OnCollisionEnter(Collision collision)
     {
 
-        if(gameobject.collider.tag == "KillZone")
+        if(collision.collider.tag == "KillZone")
         {
             transform.position = new Vector3(originalPos.x, originalPos.y, originalPos.z);
 

@@ -63,12 +63,12 @@ public class NailGun : MonoBehaviour
                 {
                     if (hits[0].transform.IsChildOf(hits[1].transform) == false && hits[1].transform.IsChildOf(hits[0].transform) == false)
                     {
-                        AttachableObject objectIsAttachable = hits[0].transform.GetComponent<AttachableObject>();
+                        AttachableObject attachableObject = hits[0].transform.GetComponent<AttachableObject>();
 
-                        if (objectIsAttachable == null)
-                            objectIsAttachable = hits[0].transform.gameObject.AddComponent<AttachableObject>();
+                        if (attachableObject == null)
+                            attachableObject = hits[0].transform.gameObject.AddComponent<AttachableObject>();
 
-                        objectIsAttachable.Attach(hits[1], hits[0], aimDirection, nailStrength);
+                        attachableObject.Attach(hits[1], hits[0], aimDirection, nailStrength);
                         AudioManager.instance.Play("Repair");
                     }
                 }

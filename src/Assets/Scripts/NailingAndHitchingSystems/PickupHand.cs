@@ -73,11 +73,11 @@ public class PickupHand : MonoBehaviour
                     pickUpItem = hit.rigidbody;
                     pickUpItem.useGravity = false;
 
-                    AttachableObject attachments = pickUpItem.transform.GetComponent<AttachableObject>();
+                    AttachableObject attachableObject = pickUpItem.transform.GetComponent<AttachableObject>();
 
-                    if (attachments != null)
+                    if (attachableObject != null)
                     {
-                        attachments.ClearAttachments();
+                        attachableObject.ClearAttachments();
                     }
                 }
             }
