@@ -55,7 +55,7 @@ public class AttachableObject : MonoBehaviour
             attachments = new List<Attachment>();
             return null;
         }
-        Attachment attach = Array.Find(attachments.ToArray(), item => item.wallTransform == wallTransform);
+        Attachment attach = attachments.Find(item => item.wallTransform == wallTransform);
         if (attach == null)
             Debug.Log("No Attachment exists between " + transform.name + " and " + wallTransform);
 

@@ -8,7 +8,7 @@ public class KillZone : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        originalPos = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z);
+        originalPos = gameObject.transform.position;
     }
 
     void OnCollisionEnter(Collision collision)
@@ -16,7 +16,7 @@ public class KillZone : MonoBehaviour
 
         if(collision.collider.tag == "KillZone")
         {
-            transform.position = new Vector3(originalPos.x, originalPos.y, originalPos.z);
+            transform.position = originalPos;
 
             print("Hit!");
         }
